@@ -415,6 +415,12 @@ namespace Melmedex.TurboSystem.VistaGuiTools
             return output;
         }
 
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            DrawGraph(e);
+        }
+
         protected override void OnMouseMove(MouseEventArgs e)
         {
             _lastpoint = new Point(e.X, e.Y);
