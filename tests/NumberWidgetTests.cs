@@ -9,14 +9,23 @@ namespace VistaGuiTools.Tests
 {
     public class NumberWidgetTests
     {
+        /// <summary>
+        /// A double input from 1.5 to 10 on the property Speed, shown with two decimals.
+        /// </summary>
+        private static TextBox PlaceSpeedInput(TestForm form)
+        {
+            TextBox box = form.Place(new TextBox());
+            form.AddWidgetToForm(new DoubleInputWidget("Speed", box, form.Context, form.Operations, "Speed", "{0:F2}", form, true, "1.5", "10", form.ToolTip));
+            return box;
+        }
+
         [Fact]
         public void DoubleInputWidgetWritesValidText()
         {
             using (TestForm form = new TestForm())
             {
                 form.Set("Speed", 3.0);
-                TextBox box = form.Place(new TextBox());
-                form.AddWidgetToForm(new DoubleInputWidget("Speed", box, form.Context, form.Operations, "Speed", "{0:F2}", form, true, "1.5", "10", form.ToolTip));
+                TextBox box = PlaceSpeedInput(form);
 
                 box.Text = "4.5";
                 form.MoveFocusFrom(box);
@@ -32,8 +41,7 @@ namespace VistaGuiTools.Tests
             using (TestForm form = new TestForm())
             {
                 form.Set("Speed", 3.0);
-                TextBox box = form.Place(new TextBox());
-                form.AddWidgetToForm(new DoubleInputWidget("Speed", box, form.Context, form.Operations, "Speed", "{0:F2}", form, true, "1.5", "10", form.ToolTip));
+                TextBox box = PlaceSpeedInput(form);
 
                 foreach (string text in new[] { "1.4", "10.1", "fast" })
                 {
@@ -58,8 +66,7 @@ namespace VistaGuiTools.Tests
             using (TestForm form = new TestForm())
             {
                 form.Set("Speed", 3.14159);
-                TextBox box = form.Place(new TextBox());
-                form.AddWidgetToForm(new DoubleInputWidget("Speed", box, form.Context, form.Operations, "Speed", "{0:F2}", form, true, "1.5", "10", form.ToolTip));
+                TextBox box = PlaceSpeedInput(form);
 
                 form.PopulateGUI(true);
                 Assert.Equal("3.14", box.Text);
