@@ -73,8 +73,10 @@ namespace Melmedex.TurboSystem.VistaGuiTools
 
         public void PopulateDataModel(bool SIunits)
         {
-            // With no selection, SelectedIndex is -1, which is still converted and stored as enum
-            // value -1.
+            // With no selection, SelectedIndex is -1, which is no enum member, so nothing is stored.
+            if (_editor.SelectedIndex < 0)
+                return;
+
             object selectedEnum = Enum.ToObject(_enumType, _editor.SelectedIndex);
 
             using (_context.ContainerWriteLock(_wbOperations.GetDataReference().Container))

@@ -94,7 +94,7 @@ namespace Melmedex.TurboSystem.VistaGuiTools
             //Now draw on to a bitmap first to avoid flicker
             Bitmap b = new Bitmap(this.Width, this.Height, e.Graphics);
             // This Graphics draws onto the bitmap b, not the screen. It is disposed at the end of
-            // the method, but the bitmap, pens, brushes and fonts made here are not.
+            // the method, with the bitmap, pens, brushes and fonts made here.
             Graphics g = Graphics.FromImage(b);
             g.SmoothingMode = SmoothingMode.HighQuality; //Improve display
             g.Clear(this.BackColor);
@@ -174,6 +174,7 @@ namespace Melmedex.TurboSystem.VistaGuiTools
                         // draws nothing.
                         if (plotPoints.Count > 1)
                         {
+                            linePen.Dispose();
                             linePen = new Pen(_penColors[j], lineWidth);
                             linePen.DashPattern = _dashPatterns[i];
                             linePen.DashStyle = System.Drawing.Drawing2D.DashStyle.Custom;
@@ -194,7 +195,8 @@ namespace Melmedex.TurboSystem.VistaGuiTools
 
                     //Check to see if this point should have a highlight
                     if (_dataPoints[i].Highlight != Color.White)
-                        g.FillPie((Brush)new SolidBrush(_dataPoints[i].Highlight), data.X - pointSize, data.Y - pointSize, 2 * pointSize, 2 * pointSize, 0.0F, 360.0F);
+                        using (SolidBrush highlightBrush = new SolidBrush(_dataPoints[i].Highlight))
+                            g.FillPie(highlightBrush, data.X - pointSize, data.Y - pointSize, 2 * pointSize, 2 * pointSize, 0.0F, 360.0F);
 
                     //Now draw actual point
                     switch (_dataPoints[i].Style)
@@ -221,7 +223,9 @@ namespace Melmedex.TurboSystem.VistaGuiTools
 
                     //Draw label if mouse has been nearby
                     if (_dataPoints[i].Label.Text != null && pointLocation.Contains(_lastpoint))
-                        g.DrawString(_dataPoints[i].Label.Text, new Font("Microsoft Sans Serif", tickFontSize), new SolidBrush(_dataPoints[i].Label.TextColor), data);
+                        using (Font labelFont = new Font("Microsoft Sans Serif", tickFontSize))
+                        using (SolidBrush labelBrush = new SolidBrush(_dataPoints[i].Label.TextColor))
+                            g.DrawString(_dataPoints[i].Label.Text, labelFont, labelBrush, data);
                 }
             }
 
@@ -329,13 +333,14 @@ namespace Melmedex.TurboSystem.VistaGuiTools
                 //Legend keys
                 PointF legendKeyAdj;
                 PointF[] legendKey = new PointF[2];
-                // The legend reads the series count from the first dataset group only. It expects
-                // LegendKey to have that many entries, so an empty DataSets throws here.
-                for (int i = 0; i < allPlotPoints[0].Count; ++i)
+                // The legend reads the series count from the first dataset group only, and draws no
+                // keys when DataSets is empty. It expects LegendKey to have that many entries.
+                for (int i = 0; allPlotPoints.Count > 0 && i < allPlotPoints[0].Count; ++i)
                 {
                     //Line colour indicator
                     legendKey[0] = new PointF(graphWidth - xstart + 20, ystart + 20 + (i + 1) * (2 * legendFontSize));
                     legendKey[1] = new PointF(graphWidth - xstart + 30, ystart + 20 + (i + 1) * (2 * legendFontSize));
+                    linePen.Dispose();
                     linePen = new Pen(_penColors[i], lineWidth);
                     g.DrawLine(linePen, legendKey[0], legendKey[1]);
 
@@ -358,6 +363,7 @@ namespace Melmedex.TurboSystem.VistaGuiTools
                         //Line colour indicator
                         legendKey[0] = new PointF(xstart + 20, ystart + 20 + (i + 1) * (1.5F * legendFontSize));
                         legendKey[1] = new PointF(xstart + 50, ystart + 20 + (i + 1) * (1.5F * legendFontSize));
+                        linePen.Dispose();
                         linePen = new Pen(Color.Black, lineWidth);
                         // This uses the shorter legend patterns so that a dash repeat fits within
                         // the 30-pixel sample line.
@@ -369,19 +375,39 @@ namespace Melmedex.TurboSystem.VistaGuiTools
                         g.DrawString(_legendKey2[i], legendTitleFont, legendTitleBrush, legendKeyAdj);
                     }
                 }
+
+                legendTitleFont.Dispose();
+                legendTitleBrush.Dispose();
+                legendFormat.Dispose();
             }
 
             //Finally label the current mouse point
             float x = _xLower + ((float)_lastpoint.X - xstart) / xscale;
             float y = _yLower + ((float)realHeight - (float)_lastpoint.Y - ystart) / yscale;
-            g.DrawString(String.Format("({0:" + TickFormat(_xUpper - _xLower, 4) + "}, {1:" + TickFormat(_yUpper - _yLower, 4) + "})", x, y),
-                new Font("Microsoft Sans Serif", tickFontSize, FontStyle.Italic), textBrush, new PointF(graphWidth - xstart + 10, realHeight - 0.6F * ystart));
+            using (Font pointFont = new Font("Microsoft Sans Serif", tickFontSize, FontStyle.Italic))
+                g.DrawString(String.Format("({0:" + TickFormat(_xUpper - _xLower, 4) + "}, {1:" + TickFormat(_yUpper - _yLower, 4) + "})", x, y),
+                    pointFont, textBrush, new PointF(graphWidth - xstart + 10, realHeight - 0.6F * ystart));
 
             //Output drawing by updating on screen
             e.Graphics.DrawImageUnscaled(b, 0, 0);
 
             //Destroy graphics object
             g.Dispose();
+            b.Dispose();
+            blackPen.Dispose();
+            blackBrush.Dispose();
+            linePen.Dispose();
+            tickFont.Dispose();
+            textBrush.Dispose();
+            format.Dispose();
+            formatY.Dispose();
+            titleFont.Dispose();
+            titleBrush.Dispose();
+            titleFormat.Dispose();
+            axisTitleFont.Dispose();
+            axisTitleBrush.Dispose();
+            axisFormat.Dispose();
+            format2.Dispose();
         }
 
         //Static definitions for dash patterns, initialised below

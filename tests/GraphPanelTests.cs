@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
 using Melmedex.TurboSystem.VistaGuiTools;
@@ -106,6 +107,43 @@ namespace VistaGuiTools.Tests
                 {
                     Assert.NotEmpty(PixelsNear(after, LabelColour, new Rectangle(labelled.X - 5, labelled.Y - 5, 40, 25)));
                 }
+            }
+        }
+
+        [Fact]
+        public void LegendWithOnlyDataPointsStillPaintsThePoints()
+        {
+            using (MouseGraphPanel panel = NewGraph())
+            {
+                panel.DataSets.Clear();
+
+                using (Bitmap bitmap = Render(panel))
+                {
+                    Assert.NotEmpty(PixelsNear(bitmap, Highlight, new Rectangle(0, 0, 400, 300)));
+                }
+            }
+        }
+
+        [Fact]
+        public void RepaintsReleaseTheBitmapTheyDrawOn()
+        {
+            using (MouseGraphPanel panel = NewGraph())
+            using (Bitmap target = new Bitmap(800, 600))
+            {
+                panel.Size = target.Size;
+                Rectangle whole = new Rectangle(Point.Empty, target.Size);
+                panel.DrawToBitmap(target, whole);
+                Process process = Process.GetCurrentProcess();
+                long before = process.WorkingSet64;
+
+                // Each paint draws on its own 800x600 bitmap of nearly 2 MB first.
+                for (int i = 0; i < 100; ++i)
+                {
+                    panel.DrawToBitmap(target, whole);
+                }
+
+                process.Refresh();
+                Assert.True(process.WorkingSet64 - before < 50 * 1024 * 1024);
             }
         }
 
