@@ -135,13 +135,13 @@ namespace Melmedex.TurboSystem.VistaGuiTools
             // sides are plain null checks.
             if (_min != null & _max != null)
             {
-                string __min; float _minFloat;
-                string __max; float _maxFloat;
-                GetLimit(_min, out __min, out _minFloat);
-                GetLimit(_max, out __max, out _maxFloat);
-                _toolTip.SetToolTip(_editor, __min + " < value < " + __max);
+                string minText; float minValue;
+                string maxText; float maxValue;
+                GetLimit(_min, out minText, out minValue);
+                GetLimit(_max, out maxText, out maxValue);
+                _toolTip.SetToolTip(_editor, minText + " < value < " + maxText);
                 // Limits are inclusive, so a value exactly at a limit is not highlighted.
-                if (val < _minFloat || val > _maxFloat)
+                if (val < minValue || val > maxValue)
                 {
                     _editor.ForeColor = Color.White;
                     _editor.BackColor = Color.Red;
@@ -149,10 +149,10 @@ namespace Melmedex.TurboSystem.VistaGuiTools
             }
             if (_min != null & _max == null)
             {
-                string __min; float _minFloat;
-                GetLimit(_min, out __min, out _minFloat);
-                _toolTip.SetToolTip(_editor, "value > " + __min);
-                if (val < _minFloat)
+                string minText; float minValue;
+                GetLimit(_min, out minText, out minValue);
+                _toolTip.SetToolTip(_editor, "value > " + minText);
+                if (val < minValue)
                 {
                     _editor.ForeColor = Color.White;
                     _editor.BackColor = Color.Red;
@@ -160,10 +160,10 @@ namespace Melmedex.TurboSystem.VistaGuiTools
             }
             if (_min == null & _max != null)
             {
-                string __max; float _maxFloat;
-                GetLimit(_max, out __max, out _maxFloat);
-                _toolTip.SetToolTip(_editor, "value < " + __max);
-                if (val > _maxFloat)
+                string maxText; float maxValue;
+                GetLimit(_max, out maxText, out maxValue);
+                _toolTip.SetToolTip(_editor, "value < " + maxText);
+                if (val > maxValue)
                 {
                     _editor.ForeColor = Color.White;
                     _editor.BackColor = Color.Red;
@@ -199,17 +199,17 @@ namespace Melmedex.TurboSystem.VistaGuiTools
         /// property name, read under a read lock, and shown with this widget's format, for example
         /// "{0:F1}" gives "12.5".
         /// </summary>
-        private void GetLimit(string _limit, out string limit, out float limitVal)
+        private void GetLimit(string limitSource, out string limit, out float limitVal)
         {
-            if (float.TryParse(_limit, NumberStyles.Float, new CultureInfo("en-US"), out limitVal))
+            if (float.TryParse(limitSource, NumberStyles.Float, new CultureInfo("en-US"), out limitVal))
             {
-                limit = _limit;
+                limit = limitSource;
                 return;
             }
 
             using (_context.ContainerReadLock(_wbOperations.GetDataReference().Container))
             {
-                limitVal = (float)_context.Project.GetProperty(_wbOperations.GetDataReference(), _limit);
+                limitVal = (float)_context.Project.GetProperty(_wbOperations.GetDataReference(), limitSource);
             }
             limit = String.Format(_format, limitVal);
         }
