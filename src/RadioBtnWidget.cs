@@ -140,7 +140,7 @@ namespace Melmedex.TurboSystem.VistaGuiTools
 			// Write
 
 			// The purpose of the write lock is to prevent other parts of the system from interfering when we're trying to write. (application core deconstrict)
-			using (ContainerWriteLock cwl = _context.ContainerWriteLock(_wbOperations.GetDataReference().Container))
+			using (_context.ContainerWriteLock(_wbOperations.GetDataReference().Container))
 			{
 				// The whole list is read, one element changed and the list written back, so the
 				// other elements keep their stored values.
@@ -148,9 +148,9 @@ namespace Melmedex.TurboSystem.VistaGuiTools
 				{
 					// The cast throws if the property is not a List<bool>, and the element access
 					// throws if _index is at or beyond the list's count.
-					List<bool> val = (List<bool>)_context.Project.GetProperty(_wbOperations.GetDataReference(), _propertyName);
-					val[_index] = value;
-					_context.Project.SetProperty(_wbOperations.GetDataReference(), _propertyName, val);
+					List<bool> valueList = (List<bool>)_context.Project.GetProperty(_wbOperations.GetDataReference(), _propertyName);
+					valueList[_index] = value;
+					_context.Project.SetProperty(_wbOperations.GetDataReference(), _propertyName, valueList);
 				}
 				else
 				{
@@ -172,7 +172,7 @@ namespace Melmedex.TurboSystem.VistaGuiTools
 			// Read
 
 			// The purpose of the read lock is to ensure the values are not being modified while we are reading out/ aggregating the answer. This way we can be that the data is complete and is a complete data unit (DU).
-			using (ContainerReadLock crl = _context.ContainerReadLock(_wbOperations.GetDataReference().Container))
+			using (_context.ContainerReadLock(_wbOperations.GetDataReference().Container))
 			{
 				// The branch must match the one in PopulateDataModel, or a value written as a list
 				// gets read back as a bool.

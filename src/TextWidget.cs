@@ -124,7 +124,7 @@ namespace Melmedex.TurboSystem.VistaGuiTools
             // Write
 
             // The purpose of the write lock is to prevent other parts of the system from interfering when we're trying to write. (application core deconstrict)
-            using (ContainerWriteLock cwl = _context.ContainerWriteLock(_wbOperations.GetDataReference().Container))
+            using (_context.ContainerWriteLock(_wbOperations.GetDataReference().Container))
             {
                 // The raw text is stored unparsed, so the bound property must be a string and an
                 // empty box stores an empty string.
@@ -141,7 +141,7 @@ namespace Melmedex.TurboSystem.VistaGuiTools
             // Read
 
             // The purpose of the read lock is to ensure the values are not being modified while we are reading out/ aggregating the answer. This way we can be that the data is complete and is a complete data unit (DU).
-            using (ContainerReadLock crl = _context.ContainerReadLock(_wbOperations.GetDataReference().Container))
+            using (_context.ContainerReadLock(_wbOperations.GetDataReference().Container))
             {
                 // The cast requires a string or null; a null value leaves the box empty.
                 _editor.Text = (string)_context.Project.GetProperty(_wbOperations.GetDataReference(), _propertyName);
