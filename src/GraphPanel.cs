@@ -84,12 +84,12 @@ namespace Melmedex.TurboSystem.VistaGuiTools
             // Every size grows only once the smaller side passes 250 pixels. Below that the
             // Math.Max clamp keeps the base size. For example, a 380-pixel side adds (380-250)/65
             // = 2 points, so the tick font becomes 8.
-            float tickFontSize = 6.0F + (float)Math.Max((smallestSize - 250) / 65.0F, 0.0F);
-            float axisFontSize = 8.0F + (float)Math.Max((smallestSize - 250) / 65.0F, 0.0F);
-            float titleFontSize = 10.0F + (float)Math.Max((smallestSize - 250) / 65.0F, 0.0F);
-            float legendFontSize = 6.0F + (float)Math.Max((smallestSize - 250) / 65.0F, 0.0F);
-            float lineWidth = 1.0F + (float)Math.Max((smallestSize - 250) / 500.0F, 0.0F);
-            float pointSize = 4.0F + (float)Math.Max((smallestSize - 250) / 125.0F, 0.0F);
+            float tickFontSize = 6.0F + Math.Max((smallestSize - 250) / 65.0F, 0.0F);
+            float axisFontSize = 8.0F + Math.Max((smallestSize - 250) / 65.0F, 0.0F);
+            float titleFontSize = 10.0F + Math.Max((smallestSize - 250) / 65.0F, 0.0F);
+            float legendFontSize = 6.0F + Math.Max((smallestSize - 250) / 65.0F, 0.0F);
+            float lineWidth = 1.0F + Math.Max((smallestSize - 250) / 500.0F, 0.0F);
+            float pointSize = 4.0F + Math.Max((smallestSize - 250) / 125.0F, 0.0F);
 
             //Now draw on to a bitmap first to avoid flicker
             Bitmap b = new Bitmap(this.Width, this.Height, e.Graphics);
@@ -111,14 +111,13 @@ namespace Melmedex.TurboSystem.VistaGuiTools
             float legendSpace = 40.0F + this.Size.Width / 25.0F;
 
             float graphWidth;
-            float realWidth = this.Size.Width; //Without legend
-            float realHeight = this.Size.Height + 0;
+            float realHeight = this.Size.Height;
             // With a legend, the plot is narrowed by legendSpace minus 20. For an 800-wide panel,
             // legendSpace = 40 + 32 = 72, so graphWidth = 748.
             if (_showLegend)
                 graphWidth = this.Size.Width - (legendSpace - 20);
             else
-                graphWidth = this.Size.Width + 0;
+                graphWidth = this.Size.Width;
 
             //now work out scaling factors
             if (_xUpper - _xLower < 0.0F)
@@ -177,7 +176,7 @@ namespace Melmedex.TurboSystem.VistaGuiTools
                             linePen.Dispose();
                             linePen = new Pen(_penColors[j], lineWidth);
                             linePen.DashPattern = _dashPatterns[i];
-                            linePen.DashStyle = System.Drawing.Drawing2D.DashStyle.Custom;
+                            linePen.DashStyle = DashStyle.Custom;
                             g.DrawCurve(linePen, plotPoints.ToArray());
                         }
                     }
@@ -255,10 +254,9 @@ namespace Melmedex.TurboSystem.VistaGuiTools
                 g.DrawLine(blackPen, ticksX[0], ticksX[1]);
 
                 float tickLabel = _xLower + (float)i * (_xUpper - _xLower) / ((float)_nTicksX - 1);
-                PointF xDescAdj = new PointF(ticksX[1].X, ticksX[1].Y);
                 // The decimal places come from the axis range, not from each label's value. See
                 // TickFormat.
-                g.DrawString(String.Format("{0:" + TickFormat(_xUpper - _xLower, 3) + "}", tickLabel), tickFont, textBrush, xDescAdj, format);
+                g.DrawString(String.Format("{0:" + TickFormat(_xUpper - _xLower, 3) + "}", tickLabel), tickFont, textBrush, ticksX[1], format);
             }
 
             StringFormat formatY = new StringFormat();
@@ -274,8 +272,8 @@ namespace Melmedex.TurboSystem.VistaGuiTools
                 float tickLabel = _yLower + (float)i * (_yUpper - _yLower) / ((float)_nTicksY - 1);
                 // The label is raised by the font size so that its text sits roughly centred on
                 // the tick. Right-to-left layout makes the text end at the tick.
-                PointF xDescAdj = new PointF(ticksY[1].X, ticksY[1].Y - tickFont.SizeInPoints);
-                g.DrawString(String.Format("{0:" + TickFormat(_yUpper - _yLower, 3) + "}", tickLabel), tickFont, textBrush, xDescAdj, formatY);
+                PointF yDescAdj = new PointF(ticksY[1].X, ticksY[1].Y - tickFont.SizeInPoints);
+                g.DrawString(String.Format("{0:" + TickFormat(_yUpper - _yLower, 3) + "}", tickLabel), tickFont, textBrush, yDescAdj, formatY);
             }
 
             //Grid lines
@@ -314,11 +312,11 @@ namespace Melmedex.TurboSystem.VistaGuiTools
             PointF xAxisAdj = new PointF(0.5F * graphWidth, realHeight - 0.6F * ystart);
             g.DrawString(_xTitle, axisTitleFont, axisTitleBrush, xAxisAdj, axisFormat);
 
-            StringFormat format2 = new StringFormat();
-            format2.Alignment = StringAlignment.Center;
-            format2.FormatFlags = StringFormatFlags.DirectionVertical;
+            StringFormat yAxisFormat = new StringFormat();
+            yAxisFormat.Alignment = StringAlignment.Center;
+            yAxisFormat.FormatFlags = StringFormatFlags.DirectionVertical;
             PointF yAxisAdj = new PointF(0.2F * xstart, 0.5F * realHeight);
-            g.DrawString(_yTitle, axisTitleFont, axisTitleBrush, yAxisAdj, format2);
+            g.DrawString(_yTitle, axisTitleFont, axisTitleBrush, yAxisAdj, yAxisFormat);
 
             //Do legend if asked
             if (_showLegend)
@@ -382,8 +380,8 @@ namespace Melmedex.TurboSystem.VistaGuiTools
             }
 
             //Finally label the current mouse point
-            float x = _xLower + ((float)_lastpoint.X - xstart) / xscale;
-            float y = _yLower + ((float)realHeight - (float)_lastpoint.Y - ystart) / yscale;
+            float x = _xLower + (_lastpoint.X - xstart) / xscale;
+            float y = _yLower + (realHeight - _lastpoint.Y - ystart) / yscale;
             using (Font pointFont = new Font("Microsoft Sans Serif", tickFontSize, FontStyle.Italic))
                 g.DrawString(String.Format("({0:" + TickFormat(_xUpper - _xLower, 4) + "}, {1:" + TickFormat(_yUpper - _yLower, 4) + "})", x, y),
                     pointFont, textBrush, new PointF(graphWidth - xstart + 10, realHeight - 0.6F * ystart));
@@ -407,7 +405,7 @@ namespace Melmedex.TurboSystem.VistaGuiTools
             axisTitleFont.Dispose();
             axisTitleBrush.Dispose();
             axisFormat.Dispose();
-            format2.Dispose();
+            yAxisFormat.Dispose();
         }
 
         //Static definitions for dash patterns, initialised below
@@ -460,30 +458,27 @@ namespace Melmedex.TurboSystem.VistaGuiTools
         static GraphPanel()
         {
             //Initialise static lists for dash patterns
-            List<float[]> tmp = new List<float[]>();
+            _dashPatterns = new List<float[]>();
 
             //Lines
-            tmp.Add(new float[] { 1.0F }); //Solid
+            _dashPatterns.Add(new float[] { 1.0F }); //Solid
             // The index order in this list matches the order in the legend list below. Dataset
             // group i uses entry i from both lists.
-            tmp.Add(new float[] { 30.0F, 10.0F }); //Dashed
-            tmp.Add(new float[] { 10.0F, 5.0F }); //Small Dash
-            tmp.Add(new float[] { 2.0F, 2.0F }); //Dotted
-            tmp.Add(new float[] { 30.0F, 2.0F, 2.0F, 2.0F }); //Dash/Dot
-            tmp.Add(new float[] { 30.0F, 2.0F, 2.0F, 2.0F, 2.0F, 2.0F, 2.0F, 2.0F }); //Dash/Dot/Dot
+            _dashPatterns.Add(new float[] { 30.0F, 10.0F }); //Dashed
+            _dashPatterns.Add(new float[] { 10.0F, 5.0F }); //Small Dash
+            _dashPatterns.Add(new float[] { 2.0F, 2.0F }); //Dotted
+            _dashPatterns.Add(new float[] { 30.0F, 2.0F, 2.0F, 2.0F }); //Dash/Dot
+            _dashPatterns.Add(new float[] { 30.0F, 2.0F, 2.0F, 2.0F, 2.0F, 2.0F, 2.0F, 2.0F }); //Dash/Dot/Dot
 
-            _dashPatterns = tmp;
-            tmp = new List<float[]>();
+            _legendDashPatterns = new List<float[]>();
 
             //Legend lines
-            tmp.Add(new float[] { 1.0F }); //Solid
-            tmp.Add(new float[] { 6.0F, 2.0F }); //Dashed
-            tmp.Add(new float[] { 2.0F, 1.0F }); //Small Dash
-            tmp.Add(new float[] { 0.4F, 0.4F }); //Dotted
-            tmp.Add(new float[] { 6.0F, 0.4F, 0.4F, 0.4F }); //Dash/Dot
-            tmp.Add(new float[] { 6.0F, 0.4F, 0.4F, 0.4F, 0.4F, 0.4F, 0.4F, 0.4F }); //Dash/Dot/Dot
-
-            _legendDashPatterns = tmp;
+            _legendDashPatterns.Add(new float[] { 1.0F }); //Solid
+            _legendDashPatterns.Add(new float[] { 6.0F, 2.0F }); //Dashed
+            _legendDashPatterns.Add(new float[] { 2.0F, 1.0F }); //Small Dash
+            _legendDashPatterns.Add(new float[] { 0.4F, 0.4F }); //Dotted
+            _legendDashPatterns.Add(new float[] { 6.0F, 0.4F, 0.4F, 0.4F }); //Dash/Dot
+            _legendDashPatterns.Add(new float[] { 6.0F, 0.4F, 0.4F, 0.4F, 0.4F, 0.4F, 0.4F, 0.4F }); //Dash/Dot/Dot
         }
     }
 }
